@@ -1,0 +1,36 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+[RequireComponent(typeof(AudioSource))]
+public class ScatterSource : MonoBehaviour
+{
+    public float minWaitTime = 1.0f;
+    public float maxWaitTime = 2.0f;
+    public AudioClip[] audioClips;
+    AudioSource source;
+    void Awake()
+    {
+        source = GetComponent<AudioSource>();
+    }
+    public void ScatterPlay()
+    {
+        // Each call starts another chain. ScatterStop ends all of them, including restarted ones.
+        StartCoroutine("ScatterCoroutine");
+    }
+    public void ScatterStop()
+    {
+        StopAllCoroutines();
+    }
+    IEnumerator ScatterCoroutine()
+    {
+        float wait = Random.Range(minWaitTime, maxWaitTime);
+        yield return new WaitForSeconds(wait);
+        // The int overload excludes the max, so every index is valid; an empty array throws here.
+        AudioClip clip = audioClips[Random.Range(0, audioClips.Length)];
+        source.clip = clip;
+        source.Play();
+        yield return new WaitForSeconds(source.clip.length);
+        // A fresh coroutine draws a new random wait after each clip.
+        StartCoroutine("ScatterCoroutine");
+    }
+}
