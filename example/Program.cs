@@ -47,6 +47,8 @@ public static class Level
         }
     }
 
+    public static float[] Heights() => Enumerable.Range(1, 17).Select(i => GameObject.Find("floating_platform" + i).transform.position.y).ToArray();
+
     public static void Set(object target, string field, object value)
     {
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
@@ -106,7 +108,7 @@ public static class Program
                 Console.WriteLine("Scene loaded: " + SceneManager.loadedScene);
                 return;
             }
-            string heights = string.Join(" ", Enumerable.Range(1, 17).Select(i => GameObject.Find("floating_platform" + i).transform.position.y.ToString("0.00")));
+            string heights = string.Join(" ", Level.Heights().Select(height => height.ToString("0.00")));
             Console.WriteLine($"t={Time.time:0.00} player {player.transform.position} grounded {controller.isGrounded} zone {ambient.volume:0.00} platforms {heights} timeScale {Time.timeScale} fog {RenderSettings.fog}");
         }
     }

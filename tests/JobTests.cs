@@ -71,6 +71,8 @@ public class JobTests
         // Waits of 1 to 2 s, and each clip lasts 2 s.
         Assert.InRange(plays[0] - start, 1, 2.03f);
         Assert.InRange(plays[1] - plays[0], 3, 4.05f);
+        scatter.ScatterStop();
+        Assert.Empty(Run(300, "Birds"));
     }
 
     float Speed(params KeyCode[] keys)
@@ -156,8 +158,6 @@ public class JobTests
         Assert.Equal(1, Time.timeScale);
     }
 
-    static float[] Heights() => Enumerable.Range(1, 17).Select(i => GameObject.Find("floating_platform" + i).transform.position.y).ToArray();
-
     [Fact]
     public void TriggerRaisesAllPlatformsAndLeavingLowersOnlyTheFirstTwo()
     {
@@ -167,18 +167,18 @@ public class JobTests
         trigger.SendMessage("OnTriggerEnter", controller);
         // From 3 up to 3 + 2 at 1 unit a second.
         Run(99);
-        Assert.True(Heights()[0] < 5);
+        Assert.True(Level.Heights()[0] < 5);
         Run(2);
-        Assert.All(Heights(), height => Assert.Equal(5, height));
+        Assert.All(Level.Heights(), height => Assert.Equal(5, height));
         trigger.SendMessage("OnTriggerExit", controller);
         Run(101);
-        Assert.Equal(leftTwo, Heights());
+        Assert.Equal(leftTwo, Level.Heights());
 
         GameObject ninth = GameObject.Find("floating_platform9");
         ninth.name = "";
         Assert.Throws<NullReferenceException>(() => trigger.SendMessage("OnTriggerEnter", controller));
         ninth.name = "floating_platform9";
         Run(101);
-        Assert.Equal(leftTwo, Heights());
+        Assert.Equal(leftTwo, Level.Heights());
     }
 }
