@@ -219,7 +219,7 @@ public class PlayerMove : MonoBehaviour
 			charController.Move(Vector3.up * jumpForce * jumpMultiplier * Time.deltaTime);
 			timeInAir += Time.deltaTime;
 			yield return null;
-		}while(!charController.isGrounded && charController.collisionFlags != CollisionFlags.Above);
+		}while(!charController.isGrounded && (charController.collisionFlags & CollisionFlags.Above) == 0);
 		
 		// Always restored to 45, whatever limit was set before the jump.
 		charController.slopeLimit = 45.0f;
