@@ -23,11 +23,9 @@ public class ScatterSource : MonoBehaviour
     }
     IEnumerator ScatterCoroutine()
     {
-        float wait = Random.Range(minWaitTime, maxWaitTime);
-        yield return new WaitForSeconds(wait);
+        yield return new WaitForSeconds(Random.Range(minWaitTime, maxWaitTime));
         // The int overload excludes the max, so every index is valid; an empty array throws here.
-        AudioClip clip = audioClips[Random.Range(0, audioClips.Length)];
-        source.clip = clip;
+        source.clip = audioClips[Random.Range(0, audioClips.Length)];
         source.Play();
         yield return new WaitForSeconds(source.clip.length);
         // A fresh coroutine draws a new random wait after each clip.
