@@ -147,11 +147,11 @@ public class PlayerMove : MonoBehaviour
 			// movementSpeed starts at 0, so the player also eases up to walk speed. Example: walk
 			// 6, run 12, runBuildUpSpeed 2, deltaTime 0.02 gives 6 + 6 × 0.04 = 6.24 on the first
 			// frame.
-			movementSpeed = Mathf.Lerp(movementSpeed, (runSpeed), (Time.deltaTime * runBuildUpSpeed));
+			movementSpeed = Mathf.Lerp(movementSpeed, runSpeed, Time.deltaTime * runBuildUpSpeed);
 		}
 		else
 		{
-			movementSpeed = Mathf.Lerp(movementSpeed, (walkSpeed), (Time.deltaTime * runBuildUpSpeed));
+			movementSpeed = Mathf.Lerp(movementSpeed, walkSpeed, Time.deltaTime * runBuildUpSpeed);
 		}
 	}
 	
