@@ -5,13 +5,13 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 // One class, so the tests run one at a time: the engine's state is static.
-public class JobTests
+public class LevelTests
 {
     readonly StringWriter output = new StringWriter();
     readonly PlayerMove move;
     readonly CharacterController controller;
 
-    public JobTests()
+    public LevelTests()
     {
         Console.SetOut(output);
         Level.Build();
